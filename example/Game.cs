@@ -113,16 +113,6 @@ public class Game
 
 	static AudioClip Clip (string name, float seconds = 1) => AudioClip.Create (name, (int)(seconds * 100), 1, 100, false);
 
-	static void MainCamera (Vector3 position, float pitch)
-	{
-		var cam = Obj ("Main Camera", null, position);
-		cam.tag = "MainCamera";
-		cam.transform.rotation = Quaternion.Euler (pitch, 0, 0);
-		cam.AddComponent<Camera> ();
-		cam.AddComponent<AudioSource> ();
-		cam.AddComponent<CameraMove> ().speed = 10;
-	}
-
 	// 场景 0：选关菜单
 	static void SelectMapScene ()
 	{
@@ -145,7 +135,12 @@ public class Game
 	// 场景 1：地图，敌人从 Start 走到 Destination
 	static void GameScene ()
 	{
-		MainCamera (new Vector3 (50, 70, 0), 55);
+		var cam = Obj ("Main Camera", null, new Vector3 (50, 70, 0));
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.Euler (55, 0, 0);
+		cam.AddComponent<Camera> ();
+		cam.AddComponent<AudioSource> ();
+		cam.AddComponent<CameraMove> ().speed = 10;
 		Obj ("EventSystem").AddComponent<EventSystem> ();
 		var prefabs = Panel ("Prefabs", null).transform;
 		var effect = Obj ("Effect", prefabs);

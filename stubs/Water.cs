@@ -1,7 +1,7 @@
 // Standard Assets 水面渲染部件的替身（属于渲染器）：只记下最后交来的水块与摄像机，别的都不做
 using UnityEngine;
 
-public class PlanarReflection : MonoBehaviour
+public abstract class WaterPart : MonoBehaviour
 {
 	public Transform tile;
 	public Camera camera;
@@ -12,13 +12,6 @@ public class PlanarReflection : MonoBehaviour
 	}
 }
 
-public class WaterBase : MonoBehaviour
-{
-	public Transform tile;
-	public Camera camera;
-	public void WaterTileBeingRendered (Transform tr, Camera currentCam)
-	{
-		tile = tr;
-		camera = currentCam;
-	}
-}
+public class PlanarReflection : WaterPart { }
+
+public class WaterBase : WaterPart { }
