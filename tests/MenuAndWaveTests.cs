@@ -109,6 +109,7 @@ public class MenuAndWaveTests : Play
 		var ui = GameObject.Find ("MainMenu").transform;
 		Assert.Contains (Enumerable.Range (0, ui.childCount), i => ui.GetChild (i).GetComponent<UnityEngine.UI.Text> ()?.text == "-1");
 		Assert.True (Playing ("health") && Playing ("death"));
+		Assert.NotNull (GameObject.Find ("Effect(Clone)"));
 		Assert.Equal (1, EnemySpawn.EnemyCount);
 		HealthManager.instance.health = 1;
 		Until (() => GameObject.Find ("LosePanel"));
