@@ -64,44 +64,37 @@ public class CameraMove : MonoBehaviour
         if (transform.position.x <= 0)
         {
             
-            Vector3 rotation = new Vector3(0, transform.position.y, transform.position.z);
-            transform.position = rotation;
+            transform.position = new Vector3(0, transform.position.y, transform.position.z);
         }
         if (transform.position.x <= 0)
         {
 
-            Vector3 rotation = new Vector3(0, transform.position.y, transform.position.z);
-            transform.position = rotation;
+            transform.position = new Vector3(0, transform.position.y, transform.position.z);
         }
         if (transform.position.y <= 5)
         {
 
-            Vector3 rotation = new Vector3(transform.position.x, 5, transform.position.z);
-            transform.position = rotation;
+            transform.position = new Vector3(transform.position.x, 5, transform.position.z);
         }
         if (transform.position.z <= 0)
         {
 
-            Vector3 rotation = new Vector3(transform.position.x, transform.position.y, 0 );
-            transform.position = rotation;
+            transform.position = new Vector3(transform.position.x, transform.position.y, 0 );
         }
         if (transform.position.x >= 100)
         {
 
-            Vector3 rotation = new Vector3(100, transform.position.y, transform.position.z);
-            transform.position = rotation;
+            transform.position = new Vector3(100, transform.position.y, transform.position.z);
         }
         if (transform.position.y >= 100)
         {
 
-            Vector3 rotation = new Vector3(transform.position.x, 100, transform.position.z);
-            transform.position = rotation;
+            transform.position = new Vector3(transform.position.x, 100, transform.position.z);
         }
         if (transform.position.z >= 100)
         {
             
-            Vector3 rotation = new Vector3(transform.position.x, transform.position.y, 100);
-            transform.position = rotation;
+            transform.position = new Vector3(transform.position.x, transform.position.y, 100);
         }
 	}
 }
