@@ -42,7 +42,7 @@ public class EnemySpawn : MonoBehaviour
 			//进行一定数量的生成敌人
 			for (int i = 0; i < wave.count; i++) {
 				//生成敌人
-				GameObject go = GameObject.Instantiate (wave.enemyPrefab, start.transform.position, Quaternion.identity);
+				Instantiate (wave.enemyPrefab, start.transform.position, Quaternion.identity);
 				//播放生成音效
 				AudioManager.instance.AudioPlay (enemySpawnAudio, transform.position);
 				EnemyCount++; 
