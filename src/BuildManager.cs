@@ -107,13 +107,13 @@ public class BuildManager : MonoBehaviour
 		}
 	}
 	//显示升级菜单
-	void ShowUpgradeUI (Vector3 pos, bool isDiableUpgrade)
+	void ShowUpgradeUI (Vector3 pos, bool canUpgrade)
 	{
 		upgradeCanvas.SetActive (true);
 		upgradeCanvas.transform.position = pos;
 		upgradeCanvas.transform.LookAt (Camera.main.transform.position);
 		
-		buttonUpgrade.interactable = isDiableUpgrade;
+		buttonUpgrade.interactable = canUpgrade;
 	}
 
 	void HideUpgradeUI ()
@@ -127,13 +127,13 @@ public class BuildManager : MonoBehaviour
 	{
 	//当前炮塔的价格与当前点击的炮塔有关
 		TurretData cubeTurret = selectedMapCube.myTurretData;
-		int buildcost = 0;
+		int upgradeCost = 0;
 		if (selectedMapCube.curLevel == 1)
-			buildcost = cubeTurret.firstUpdateCost;
+			upgradeCost = cubeTurret.firstUpdateCost;
 		if (selectedMapCube.curLevel == 2)
-			buildcost = cubeTurret.secondUpdateCost;
-		if (money >= buildcost) {
-			ChangeMoney (-buildcost);
+			upgradeCost = cubeTurret.secondUpdateCost;
+		if (money >= upgradeCost) {
+			ChangeMoney (-upgradeCost);
 			selectedMapCube.UpgradeTurret ();
 		} else {
 			moneyAnimator.SetTrigger ("flick");
