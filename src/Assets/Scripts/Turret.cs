@@ -70,10 +70,10 @@ public class Turret : MonoBehaviour
             Quaternion rotation = firePostion.rotation;
             rotation.y += 180;//旋转180度
             //生成子弹
-            GameObject bulletPerfab = Instantiate(bulletPrefab, firePostion.position, rotation);//生成位置、角度方向（炮身眼睛朝子弹方向看）
-            bulletPerfab.GetComponent<Bullet>().damage += extraDamage; //额外伤害（给子弹附加上的）
+            GameObject bullet = Instantiate(bulletPrefab, firePostion.position, rotation);//生成位置、角度方向（炮身眼睛朝子弹方向看）
+            bullet.GetComponent<Bullet>().damage += extraDamage; //额外伤害（给子弹附加上的）
             //给子弹信息：敌人坐标,同时生成
-            bulletPerfab.GetComponent<Bullet>().SetTarget(enemies[0].transform);
+            bullet.GetComponent<Bullet>().SetTarget(enemies[0].transform);
             //音效
             AudioPlay();
         }
