@@ -29,12 +29,12 @@ public class ArmorTurret : HaloTurret {
 			//如果是怪物
 			TdEnemy enemy = col.GetComponent<TdEnemy>();
 			enemies.Remove(enemy);
-			retriveEnemy(enemy);
+			restoreEnemy(enemy);
 
 		}
 	}
 	//怪物离开的时候要恢复护甲的系数
-	void retriveEnemy(TdEnemy obj){
+	void restoreEnemy(TdEnemy obj){
 		if (obj == null)
 			return;
 		obj.armorBuffs.Remove (Level);
@@ -51,7 +51,7 @@ public class ArmorTurret : HaloTurret {
 	void OnDestroy()
 	{
 		foreach (TdEnemy item in enemies) {
-			retriveEnemy(item);
+			restoreEnemy(item);
 		}
 	}
 }

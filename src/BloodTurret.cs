@@ -28,7 +28,7 @@ public class BloodTurret : HaloTurret {
 			//如果是怪物
 			TdEnemy enemy = col.GetComponent<TdEnemy>();
 			enemies.Remove(enemy);
-			retriveEnemy(enemy);
+			restoreEnemy(enemy);
 			
 		}
 	}
@@ -36,10 +36,10 @@ public class BloodTurret : HaloTurret {
 	void OnDestroy()
 	{
 		foreach (TdEnemy item in enemies) {
-			retriveEnemy(item);
+			restoreEnemy(item);
 		}
 	}
-	void retriveEnemy(TdEnemy obj){
+	void restoreEnemy(TdEnemy obj){
 		if (obj == null)
 			return;
 		

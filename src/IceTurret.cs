@@ -29,7 +29,7 @@ public class IceTurret : HaloTurret
 			//如果是怪物
 			TdEnemy enemy = col.GetComponent<TdEnemy>();
 			enemies.Remove(enemy);
-			retriveEnemy(enemy);
+			restoreEnemy(enemy);
             
 		}
 	}
@@ -37,10 +37,10 @@ public class IceTurret : HaloTurret
 	void OnDestroy()
 	{
 		foreach (TdEnemy item in enemies) {
-			retriveEnemy(item);
+			restoreEnemy(item);
 		}
 	}
-	void retriveEnemy(TdEnemy obj){
+	void restoreEnemy(TdEnemy obj){
 		if (obj == null)
 			return;
         
