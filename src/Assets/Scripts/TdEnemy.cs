@@ -71,17 +71,17 @@ public class TdEnemy : MonoBehaviour
     //更新Slider
     public void UpdateSlider()
     {
-        float a = hp;//血量
+        float curHp = hp;//血量
         if(hp > totalHp)//总不能大于总血量
         {
-            a = totalHp;
+            curHp = totalHp;
         }
         if (hp < 0)//最小为0
         {
-            a = 0;
+            curHp = 0;
         }
         //当前值太那比总值做除法，就是比例
-        hpSlider.value = a / totalHp;
+        hpSlider.value = curHp / totalHp;
     }
     //受到攻击
     public void TakeDamage(float damage)
